@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class Stats
 {
-	public static readonly Stats Instance = new Stats();
+	public static readonly Stats Instance = new();
 
 	public int skin { get { return GetParamInt("skin", 0); } set { SetParam("skin", value); } }
 	public int level { get { return GetParamInt("level", 1); } }

@@ -1,4 +1,4 @@
-// Does the engine's part: builds the scene, turns typed commands into clicks, runs frames, prints the screen.
+// Does the engine's part: builds the scene, runs typed commands and frames, prints the screen.
 using System;
 using System.Threading;
 using UnityEngine;

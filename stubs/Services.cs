@@ -31,7 +31,7 @@ public static class Store
 
 	public static bool Purchase(string id)
 	{
-		Console.WriteLine("store: " + id + (Pay ? " paid" : " refused, unpaid"));
+		Console.WriteLine("store: " + id + (Pay ? " paid" : " refused"));
 		return Pay;
 	}
 

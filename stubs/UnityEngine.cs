@@ -162,7 +162,7 @@ namespace UnityEngine
 					i.target.Call(i.method);
 				}
 			foreach (MonoBehaviour mb in s_behaviours.ToArray())
-				if (mb.m_awoken && mb.gameObject.activeInHierarchy)
+				if (mb.gameObject.activeInHierarchy)
 					mb.Call("Update");
 		}
 	}

@@ -73,6 +73,7 @@ public class ShopTests
 		Click(Item(1).gameObject);
 		Assert.True(Lit(1) && !Lit(0));
 		Assert.Equal("Skin1", Ball.Instance.m_skin.name);
+		Assert.True(Item(1).GetComponentInChildren<EffectProc>().HasEffects());
 		Assert.Contains("Analytics: SELECT_SHOP_ITEM item=1", Log);
 		Click(Item(2).gameObject);
 		Assert.Equal(1, Stats.Instance.skin);
