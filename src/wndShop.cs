@@ -133,7 +133,7 @@ public class wndShop : Window
 		Vibro.Mute(true);
 
 		bool unlocked = Stats.Instance.HasParam("unlocked_all_skins");
-		m_btnRandom.SetActive(!unlocked);
+		m_btnRandom.SetActive(!unlocked && CheckAvailableItems() < m_grSkins.transform.childCount);
 		m_btnUnlockSkins.SetActive(!unlocked);
 
 		Stats.Instance.SetParam("shop_available_items", CheckAvailableItems());
@@ -278,9 +278,8 @@ public class wndShop : Window
 				}, delay);
 		}
 		
-		// rndInd is the position in the locked list, not the skin index that gets unlocked.
-		Analytics.SendEvent("RANDOM_SKIN", "day", Stats.Instance.DaysFromStart(), "skin", rndInd);
-		YaMetrica.SendEvent("skin_unlock", "skin", rndInd, "reason", "random");
+		Analytics.SendEvent("RANDOM_SKIN", "day", Stats.Instance.DaysFromStart(), "skin", itms[rndInd]);
+		YaMetrica.SendEvent("skin_unlock", "skin", itms[rndInd], "reason", "random");
 	}
 
 	void UnlockItem(int ind){

@@ -93,7 +93,6 @@ public class Scene
 		for (int i = 0; i < 16; i++)
 		{
 			BallSkin bs = Make("Skin" + i, null).AddComponent<BallSkin>();
-			bs.m_color = new Color { r = i / 16f };
 			bs.m_trail = Make("Trail", bs);
 			skins.m_skins.Add(bs.gameObject);
 		}

@@ -99,6 +99,8 @@ public class ShopTests
 		Wait(4);
 		Assert.Equal(14, Stats.Instance.skin);
 		Assert.Equal(3, Available());
+		Open(75);
+		Assert.False(m_shop.m_btnRandom.activeSelf);
 	}
 
 	[Fact]
