@@ -91,18 +91,18 @@ public class wndShop : Window
 			} else if (progress >= 1f) {
 				si.SetSelected (i == ind);
 				if (i == ind) {
-					EffectProc sssa = si.GetComponentInChildren<EffectProc> ();
+					EffectProc effects = si.GetComponentInChildren<EffectProc> ();
 
 					// Skips the pop effect while one is still running, so repeated clicks do not
 					// stack scales and drift the size.
-					if (sssa) 
-						if (!sssa.HasEffects ()) {
-							Transform sab = sssa.transform;
-							sssa.AddEffect (new FxScale (sab.localScale.x, sab.localScale.x * 1.2f, 0.12f));
-							sssa.AddEffect (new FxScale (sab.localScale.x * 1.2f, sab.localScale.x, 0.21f));
+					if (effects) 
+						if (!effects.HasEffects ()) {
+							Transform skin = effects.transform;
+							effects.AddEffect (new FxScale (skin.localScale.x, skin.localScale.x * 1.2f, 0.12f));
+							effects.AddEffect (new FxScale (skin.localScale.x * 1.2f, skin.localScale.x, 0.21f));
 
 							if (i < 12)
-								sssa.AddEffect (new FxRotateY (0, 360f, 0.5f, true));
+								effects.AddEffect (new FxRotateY (0, 360f, 0.5f, true));
 						}
 				}
 			} else
