@@ -22,7 +22,7 @@ public class wndOffer : Window
 		{
 			// The cast truncates toward zero: an offer of 2.99 against 4.99 gives 40.08, shown as
 			// 40.
-			int percentSale = (int)((1.0f - ((float)itemSpecial.price / (float)itemOriginal.price)) * 100.0f);
+			int percentSale = (int)((1.0f - itemSpecial.price / itemOriginal.price) * 100.0f);
 			// Savings under 10% leave the label empty but still active.
 			if (percentSale >= 10)
 			{
