@@ -16,7 +16,7 @@ public class EffectProc : MonoBehaviour
 	}
 }
 
-// Hands apply a value going from "from" to "to" in "duration" seconds; Run is true when done.
+// Calls apply with a value going from "from" to "to" in "duration" seconds; Run is true when done.
 public class Fx
 {
 	float m_from, m_to, m_duration, m_time;
